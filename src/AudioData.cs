@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AudioData : ScriptableObject
+{
+    public AudioClip[] clips;
+}

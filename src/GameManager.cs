@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class GameManager : MonoBehaviour
+{
+    public static GameManager instance;
+    private bool isStart;
+
+    private void Awake()
+    {
+        instance = this;
+    }
+
+    /// <summary>
+    /// The start button's call.
+    /// </summary>
+    public void StartGame()
+    {
+        isStart = true;
+        TimerHandler.instance.Begin();
+    }
+
+    public bool GetIsStart()
+    {
+        return isStart;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PlayerTrail : MonoBehaviour
+{
+    public bool hasSeed;
+    public int poopLimit;
+}
