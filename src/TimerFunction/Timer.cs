@@ -54,10 +54,12 @@ namespace TimerFunction
             duration += Time.deltaTime;
             // A non-repeating timer stops after firing and keeps its elapsed duration until the
             // next StartTimer.
+            // A repeating one starts its count over.
             if (duration >= targetTime)
             {
                 executeEvent.Invoke();
                 if (!isRepeat) isStop = true;
+                else duration = 0;
             }
         }
 
@@ -70,6 +72,7 @@ namespace TimerFunction
             {
                 executeEvent.Invoke();
                 if (!isRepeat) isStop = true;
+                else duration = 0;
             }
         }
 
