@@ -10,9 +10,6 @@ public class GameManager : MonoBehaviour
         instance = this;
     }
 
-    /// <summary>
-    /// The start button's call.
-    /// </summary>
     public void StartGame()
     {
         isStart = true;

@@ -13,9 +13,6 @@ public class HighscoreManager : MonoBehaviour
         instance = this;
     }
 
-    /// <summary>
-    /// Keeps the lowest time and shows it in the clock's format.
-    /// </summary>
     public void SetTime(float time)
     {
         if (time < bestTime)

@@ -39,13 +39,8 @@ public class PlayerMovement : MonoBehaviour
         }
         if (playerInput.jumpInput && isGrounded)
         {
-            Jump();
+            TeleportJump();
         }
-    }
-
-    private void Jump()
-    {
-        rb.velocity = new Vector2(rb.velocity.x, jumpForce);
     }
 
     private void OnCollisionEnter2D(Collision2D collision)
@@ -66,7 +61,7 @@ public class PlayerMovement : MonoBehaviour
 
     public void TeleportJump()
     {
-        Jump();
+        rb.velocity = new Vector2(rb.velocity.x, jumpForce);
     }
 
     public void SetIsTeleporting(bool set)
