@@ -59,7 +59,7 @@ namespace TimerFunction
             {
                 executeEvent.Invoke();
                 if (!isRepeat) isStop = true;
-                else duration = 0;
+                else Restart();
             }
         }
 
@@ -72,7 +72,7 @@ namespace TimerFunction
             {
                 executeEvent.Invoke();
                 if (!isRepeat) isStop = true;
-                else duration = 0;
+                else Restart();
             }
         }
 
