@@ -171,7 +171,6 @@ public class GameTests
     {
         scene.audioManager.PlaySFX(scene.audioData, "tp out");
         scene.audioManager.PlaySFX(scene.audioData, "quack");
-        Assert.StartsWith("PlayOneShot: tp out", console.ToString());
-        Assert.DoesNotContain("PlayOneShot: quack", console.ToString());
+        Assert.Equal("PlayOneShot: tp out\nNo sound named quack", console.ToString().Trim());
     }
 }
