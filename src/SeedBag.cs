@@ -39,5 +39,9 @@ public class SeedBag : MonoBehaviour
 
     }
 
-    
+    // The player has passed through: the bag is solid again.
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        gameObject.GetComponent<BoxCollider2D>().isTrigger = false;
+    }
 }

@@ -39,8 +39,8 @@ public class GameTests
     private static void Touch(Component target, Component other, string message = "OnCollisionEnter2D") =>
         target.gameObject.SendMessage(message, new Collision2D(other.gameObject));
 
-    private void Enter(Component portal, string message = "OnTriggerEnter2D") =>
-        portal.gameObject.SendMessage(message, scene.player.GetComponent<BoxCollider2D>());
+    private void Enter(Component target, string message = "OnTriggerEnter2D") =>
+        target.gameObject.SendMessage(message, scene.player.GetComponent<BoxCollider2D>());
 
     [Fact]
     public void Timer_FiresOnceAtItsTargetTimeOrOncePerPeriodWhenRepeating()
@@ -79,7 +79,7 @@ public class GameTests
         Engine.Step(Frame);
         Assert.Same(second.gameObject, GameObject.FindGameObjectWithTag("SeedBag"));
         Assert.Equal((true, 40, 1.4f, true), (trail.hasSeed, trail.poopLimit, scene.player.transform.localScale.x, second.isTrigger));
-        Touch(second, scene.ground.transform);
+        Enter(second, "OnTriggerExit2D");
         Assert.False(second.isTrigger);
     }
 
