@@ -13,7 +13,7 @@ public class poopBehavior : MonoBehaviour
     {
         // Shrinks by 0.7 per axis over 60 s, matching the Destroy delay. A start below 0.7 reaches
         // negative scale first.
-        gameObject.transform.localScale -= new Vector3(0.7f / 60.00f, 0.7f / 60f, 0.7f / 60f) * Time.deltaTime;
+        gameObject.transform.localScale -= new Vector3(0.7f / 60f, 0.7f / 60f, 0.7f / 60f) * Time.deltaTime;
 
     }
 }
