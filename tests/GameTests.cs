@@ -60,7 +60,7 @@ public class GameTests
         timer.StartTimer();
         timer.DeductTimeRemaining(1.5f);
         timer.PauseTimer();
-        Assert.Equal((0, 75f), (Run(timer, 1f), timer.GetTimePercetage()));
+        Assert.Equal((0, 75f), (Run(timer, 1f), timer.GetTimePercentage()));
         timer.ResumeTimer();
         timer.AddTimeRemaining(0.5f);
         timer.OverrideTargetTime(1.5f);

@@ -139,7 +139,7 @@ namespace TimerFunction
             return t.targetTime - t.duration;
         }
 
-        public static float GetTimePercetage(Timer t)
+        public static float GetTimePercentage(Timer t)
         {
             // For example, 1.5 s of a 2 s target gives 75. A targetTime of zero gives infinity or
             // NaN.
@@ -165,7 +165,7 @@ namespace TimerFunction
             return targetTime - duration;
         }
 
-        public float GetTimePercetage()
+        public float GetTimePercentage()
         {
             return (duration / targetTime) * 100;
         }
